@@ -137,7 +137,7 @@ public class CarSelection : MonoBehaviour
     }
     public void Buy_bttn()
     {
-        // Price is in coins. For example, car 3 costs 5000, so 7000 coins leaves 2000.
+        // Price is in coins. For example, car 2 costs 5000, so 7000 coins leaves 2000.
         if (totalCoins >= price[carNumber])
         {
             int totalCoin = totalCoins - price[carNumber];

@@ -26,9 +26,8 @@ public class removeTag : MonoBehaviour
 
     private void OnCollisionEnter(Collision collision)
     {
-        // The cached Stoper is reused until a collision with a different root clears it, so the
-        // next hit looks it up again.
-        if (_stoper == null)
+        // A collision with a root that holds another Stoper takes that Stoper at once.
+        if (_stoper != collision.transform.root.GetComponent<Stoper>())
         {
             _stoper = collision.transform.root.GetComponent<Stoper>();
         }
@@ -40,10 +39,6 @@ public class removeTag : MonoBehaviour
             {
                 _stoper.soundUpdated = true;
                 transform.root.transform.GetChild(0).GetComponent<TrainSound>().changeTrainSnapshot((int)_stoper.trackSoundType, false);
-            }
-            if (_stoper != collision.transform.root.GetComponent<Stoper>())
-            {
-                _stoper = null;
             }
         }
 
