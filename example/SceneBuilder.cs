@@ -119,7 +119,8 @@ public static class SceneBuilder
     public static string CarView() =>
         $"car {CarSelection.carNumber} [{cars.MainPlayer.sprite.name}] {Stat(0)} / {Stat(1)} / {Stat(2)}; " +
         $"lock {OnOff(cars.lockIcon[0].enabled)}, price " + (cars.CostText[0].transform.parent.gameObject.activeSelf
-            ? cars.CostText[0].GetComponent<Text>().text : "hidden") + $", Buy {OnOff(cars.buy.interactable)}, " +
+            ? cars.CostText[0].GetComponent<Text>().text : "hidden") + $", Buy {OnOff(cars.buy.interactable)}" +
+        $" with label {OnOff(cars.BuyText[0].transform.parent.gameObject.activeSelf)}, " +
         $"Garage {OnOff(cars.garage.gameObject.activeSelf)}, Prev {Interactable("Prev")}, Next {Interactable("Next")}, " +
         $"store {OnOff(cars.storePanel.activeSelf)}, coins {cars.TotalCoin.text}";
     public static GameObject TrackChangeControl() => trackChanger.transform.GetChild(0).gameObject;

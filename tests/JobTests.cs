@@ -45,17 +45,17 @@ public class JobTests
         PlayerPrefs.SetInt("car3", 1);
         OpenCarSelection(800);
         cars.left_bttn();
-        Assert.Equal("car 1 [car1] 1000 / ELECTRIC / Narrow Gauge; lock on, price 0, Buy on, Garage off, " +
+        Assert.Equal("car 1 [car1] 1000 / ELECTRIC / Narrow Gauge; lock on, price 0, Buy on with label on, Garage off, " +
             "Prev off, Next on, store off, coins 800", CarView());
         cars.right_bttn();
-        Assert.Equal("car 2 [car2] 1200 / DISEL / Standard Gauge; lock on, price 5000, Buy on, Garage off, " +
+        Assert.Equal("car 2 [car2] 1200 / DISEL / Standard Gauge; lock on, price 5000, Buy on with label on, Garage off, " +
             "Prev on, Next on, store off, coins 800", CarView());
         cars.right_bttn();
-        Assert.Equal("car 3 [car3] 1400 / HYBRID DISEL / Broad Gauge; lock off, price hidden, Buy off, Garage on, " +
+        Assert.Equal("car 3 [car3] 1400 / HYBRID DISEL / Broad Gauge; lock off, price hidden, Buy off with label off, Garage on, " +
             "Prev on, Next on, store off, coins 800", CarView());
         cars.busselection(5);
         cars.right_bttn();
-        Assert.Equal("car 5 [car5] 1000 / SOLAR ELECTRIC / Standard Gauge; lock on, price 20000, Buy on, Garage off, " +
+        Assert.Equal("car 5 [car5] 1000 / SOLAR ELECTRIC / Standard Gauge; lock on, price 20000, Buy on with label on, Garage off, " +
             "Prev on, Next off, store off, coins 800", CarView());
     }
 
@@ -66,11 +66,11 @@ public class JobTests
         cars.busselection(3);
         cars.Buy_bttn();
         Assert.Equal((2000, 1), (PlayerPrefs.GetInt("Coin"), PlayerPrefs.GetInt("car3")));
-        Assert.EndsWith("lock off, price hidden, Buy off, Garage on, Prev on, Next on, store off, coins 2000", CarView());
+        Assert.EndsWith("lock off, price hidden, Buy off with label off, Garage on, Prev on, Next on, store off, coins 2000", CarView());
         cars.right_bttn();
         cars.Buy_bttn();
         Assert.Equal((2000, 0), (PlayerPrefs.GetInt("Coin"), PlayerPrefs.GetInt("car4")));
-        Assert.EndsWith("lock on, price 15000, Buy on, Garage off, Prev on, Next on, store on, coins 2000", CarView());
+        Assert.EndsWith("lock on, price 15000, Buy on with label on, Garage off, Prev on, Next on, store on, coins 2000", CarView());
         cars.left_bttn();
         Assert.EndsWith("store off, coins 2000", CarView());
     }
