@@ -26,11 +26,8 @@ public class removeTag : MonoBehaviour
 
     private void OnCollisionEnter(Collision collision)
     {
-        // A collision with a root that holds another Stoper takes that Stoper at once.
-        if (_stoper != collision.transform.root.GetComponent<Stoper>())
-        {
-            _stoper = collision.transform.root.GetComponent<Stoper>();
-        }
+        // Each contact takes the Stoper of the touched piece's root at once.
+        _stoper = collision.transform.root.GetComponent<Stoper>();
         if (_stoper != null)
         {
             // soundUpdated lives on the Stoper, so the sound changes only once per track piece

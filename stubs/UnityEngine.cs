@@ -112,7 +112,7 @@ namespace UnityEngine
 
     public static class Engine
     {
-        public static float time;
+        private static float time;
         private static readonly List<(float wake, MonoBehaviour owner, IEnumerator routine)> waiting =
             new List<(float, MonoBehaviour, IEnumerator)>();
 
