@@ -52,7 +52,7 @@ public class CarSelection : MonoBehaviour
         totalCoins = PlayerPrefs.GetInt("Coin");
         // This must run before checkLockIcon so the lock state comes from the saved "car1".."carN"
         // flags.
-        saveGameData();
+        loadGameData();
         TotalCoin.text = totalCoins + "";
         carButton1 = GameObject.Find("Prev").GetComponent<Button>();
         carButton2 = GameObject.Find("Next").GetComponent<Button>();
@@ -78,7 +78,7 @@ public class CarSelection : MonoBehaviour
     /// A car with no saved flag reads as 0 and is treated as locked. totalCars must not exceed 5,
     /// or iconOnOff runs out of slots.
     /// </summary>
-    void saveGameData() {
+    void loadGameData() {
         for (int i = 1; i <= totalCars; i++)
         {
             iconOnOff[i] = PlayerPrefs.GetInt("car" + i);
@@ -194,7 +194,7 @@ public class CarSelection : MonoBehaviour
         storePanel.SetActive(false);
        
         // Flags are reread on every change, so unlocks saved elsewhere show up here.
-        saveGameData();
+        loadGameData();
         Debug.Log(carNumber);
         MainPlayer.sprite = playerList[carNumber-1];
         if (iconOnOff[carNumber] == 1)
