@@ -140,14 +140,13 @@ public class CarSelection : MonoBehaviour
         // Price is in coins. For example, car 2 costs 5000, so 7000 coins leaves 2000.
         if (totalCoins >= price[carNumber])
         {
-            int totalCoin = totalCoins - price[carNumber];
-            totalCoins = totalCoin;
+            totalCoins -= price[carNumber];
             // The new balance is saved before the unlock flag. checkLockIcon then rereads the
             // flags so the screen shows the car as owned.
-            PlayerPrefs.SetInt("Coin", totalCoin);
+            PlayerPrefs.SetInt("Coin", totalCoins);
             PlayerPrefs.SetInt("car"+carNumber, 1);
             checkLockIcon();
-            TotalCoin.text = totalCoin + "";
+            TotalCoin.text = totalCoins + "";
             
         }
         else
