@@ -170,7 +170,7 @@ public class CarSelection : MonoBehaviour
         for (int i = 0; i < trainPerformanceChart.Length; i++)
         {
             // Each child of performanceImage shows one chart row: power, engine type and gauge.
-            performanceImage.transform.GetChild(i).transform.GetComponent<Text>().text = trainPerformanceChart[i][carNumber-1];
+            performanceImage.transform.GetChild(i).GetComponent<Text>().text = trainPerformanceChart[i][carNumber-1];
         }
         if (carNumber == 1)
         {
@@ -202,19 +202,19 @@ public class CarSelection : MonoBehaviour
             lockIcon[0].enabled = false;
             buy.interactable = false;
             garage.gameObject.SetActive(true);
-            BuyText[0].transform.parent.transform.gameObject.SetActive(false);
-            CostText[0].transform.parent.transform.gameObject.SetActive(false);
+            BuyText[0].transform.parent.gameObject.SetActive(false);
+            CostText[0].transform.parent.gameObject.SetActive(false);
 
 
         }
         else
         {
-            CostText[0].transform.parent.transform.gameObject.SetActive(true);
+            CostText[0].transform.parent.gameObject.SetActive(true);
             CostText[0].GetComponent<Text>().text = price[carNumber]+"";
             lockIcon[0].enabled = true;
             buy.interactable = true;
             garage.gameObject.SetActive(false);
-            BuyText[0].transform.parent.transform.gameObject.SetActive(true);
+            BuyText[0].transform.parent.gameObject.SetActive(true);
 
         }
     }

@@ -35,7 +35,7 @@ public class removeTag : MonoBehaviour
             if (!_stoper.soundUpdated)
             {
                 _stoper.soundUpdated = true;
-                transform.root.transform.GetChild(0).GetComponent<TrainSound>().changeTrainSnapshot((int)_stoper.trackSoundType, false);
+                transform.root.GetChild(0).GetComponent<TrainSound>().changeTrainSnapshot((int)_stoper.trackSoundType, false);
             }
         }
 
